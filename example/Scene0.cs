@@ -137,7 +137,7 @@ public static class Scene0
 		menu.DisableSleepInfoCanvas = Info("DisableSleepInfo", optionsPanel, menu.ShowDisableSleepInfo, menu.TearDownDisableSleepInfo);
 		menu.InstructionsInfoCanvas = Info("InstructionsInfo", buttonPanel, menu.ShowInstructionsInfo, menu.TearDownInstructionsInfo);
 		menu.CreditsInfoCanvas = Info("CreditsInfo", buttonPanel, menu.ShowCreditsInfo, menu.TearDownCreditsInfo);
-		menu.DefaultsConfirmCanvas = Info("DefaultsConfirm", buttonPanel, menu.ShowDefaultsConfirmInfo, menu.TearDownDefaultsConfirmInfo);
+		menu.DefaultsConfirmCanvas = Info("DefaultsConfirm", buttonPanel, menu.ShowDefaultsConfirmInfo, menu.TearDownDefaultsConfirmInfo, "NoButton");
 		Button("DefaultsConfirmYesButton", menu.DefaultsConfirmCanvas.transform, menu.RevertToDefaults).onClick.AddListener(menu.TearDownDefaultsConfirmInfo);
 
 		SettingsTrigger trigger = Add<SettingsTrigger>("SettingsTrigger");
@@ -232,14 +232,14 @@ public static class Scene0
 	}
 
 	/// <summary>
-	/// An info screen: its button on the menu, and its own disabled canvas with a Back button.
+	/// An info screen: its button on the menu, and its own disabled canvas with a button back.
 	/// </summary>
-	private static Canvas Info(string name, Transform menuPanel, UnityAction show, UnityAction tearDown)
+	private static Canvas Info(string name, Transform menuPanel, UnityAction show, UnityAction tearDown, string backButton = "BackButton")
 	{
 		Button(name + "Button", menuPanel, show);
 		Canvas canvas = UI<Canvas>(name + "Canvas", menuPanel.parent.parent);
 		canvas.enabled = false;
-		Button(name + "BackButton", canvas.transform, tearDown);
+		Button(name + backButton, canvas.transform, tearDown);
 		return canvas;
 	}
 }

@@ -11,6 +11,7 @@ using Xunit;
 public static class Play
 {
 	private static Host _host = new Host(TextWriter.Null);
+	private static StringWriter _log = new StringWriter();
 
 	/// <summary>
 	/// A new run of the game on the given PlayerPrefs file (a new one when none is given), with
@@ -21,15 +22,23 @@ public static class Play
 		prefsPath = prefsPath ?? Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
 		Environment.SetEnvironmentVariable("PLAYER_PREFS", prefsPath);
 		UnityEngine.Random.InitState(7);
+		Console.SetError(_log);
+		_log.GetStringBuilder().Clear();
 		Scene0.Start(multiTouch);
+		Assert.Equal("", _log.ToString());
 		return prefsPath;
 	}
 
+	/// <summary>
+	/// Runs the host's commands; an exception that a script threw and the player logged fails the
+	/// test.
+	/// </summary>
 	public static void Run(params string[] commands)
 	{
 		foreach (string command in commands)
 		{
 			_host.Run(command);
+			Assert.Equal("", _log.ToString());
 		}
 	}
 

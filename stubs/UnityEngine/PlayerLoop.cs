@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -233,7 +232,9 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				// As the engine's player does, the exception goes to the log and the other
+				// scripts run on.
+				Console.Error.WriteLine(e.InnerException.GetType().Name + " in " + type.Name + "." + message + ": " + e.InnerException.Message);
 			}
 		}
 
