@@ -123,7 +123,7 @@ public class SettingsMenu : MonoBehaviour {
 	
 	/// <summary>
 	/// Closes the topmost layer: an info screen first, then the menu, and with nothing open it
-	/// leaves the app. DefaultsConfirmCanvas is not among the checks.
+	/// leaves the app.
 	/// </summary>
 	public void BackOut(){
 		if(BubblesInfoCanvas.enabled){
@@ -140,6 +140,8 @@ public class SettingsMenu : MonoBehaviour {
 			TearDownCreditsInfo();
 		} else if(DisableSleepInfoCanvas.enabled){
 			TearDownDisableSleepInfo();
+		} else if(DefaultsConfirmCanvas.enabled){
+			TearDownDefaultsConfirmInfo();
 		} else if(UICanvas.enabled){
 			Resume();
 		} else {
