@@ -244,7 +244,7 @@ namespace UnityEngine
 			get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); }
 		}
 
-		public Transform parent { get { return _parent; } set { SetParent(value); } }
+		public Transform parent { get { return _parent; } }
 
 		/// <summary>
 		/// Keeps the world position and rotation, and moves the object in or out of the scene's roots.

@@ -46,10 +46,9 @@ namespace UnityEngine
 		/// Takes a built object out of the scene: it gets no messages and no physics, and
 		/// Instantiate clones it into the scene.
 		/// </summary>
-		public static GameObject MakePrefab(GameObject go)
+		public static void MakePrefab(GameObject go)
 		{
 			roots.Remove(go);
-			return go;
 		}
 
 		/// <summary>
