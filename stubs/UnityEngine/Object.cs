@@ -145,21 +145,7 @@ namespace UnityEngine
 
 		public T[] GetComponentsInChildren<T>()
 		{
-			List<T> found = new List<T>();
-			foreach (GameObject go in PlayerLoop.Tree(this))
-			{
-				if (go.activeInHierarchy)
-				{
-					foreach (Component component in go.components)
-					{
-						if (component is T match)
-						{
-							found.Add(match);
-						}
-					}
-				}
-			}
-			return found.ToArray();
+			return PlayerLoop.ComponentsOf<T>(PlayerLoop.Tree(this)).ToArray();
 		}
 
 		/// <summary>

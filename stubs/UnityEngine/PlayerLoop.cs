@@ -59,7 +59,7 @@ namespace UnityEngine
 		{
 			Time.BeginFrame(Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
 			Input.BeginFrame();
-			foreach (MonoBehaviour behaviour in Behaviours())
+			foreach (MonoBehaviour behaviour in SceneComponents<MonoBehaviour>())
 			{
 				StartIfDue(behaviour);
 			}
@@ -126,8 +126,16 @@ namespace UnityEngine
 
 		internal static List<T> SceneComponents<T>() where T : Component
 		{
+			return ComponentsOf<T>(SceneObjects());
+		}
+
+		/// <summary>
+		/// The components of this type on the active ones of these objects.
+		/// </summary>
+		internal static List<T> ComponentsOf<T>(IEnumerable<GameObject> objects)
+		{
 			List<T> found = new List<T>();
-			foreach (GameObject go in SceneObjects())
+			foreach (GameObject go in objects)
 			{
 				if (go.activeInHierarchy)
 				{
@@ -141,11 +149,6 @@ namespace UnityEngine
 				}
 			}
 			return found;
-		}
-
-		private static List<MonoBehaviour> Behaviours()
-		{
-			return SceneComponents<MonoBehaviour>();
 		}
 
 		private static bool InScene(GameObject go)
@@ -192,7 +195,7 @@ namespace UnityEngine
 
 		private static void Send(string message)
 		{
-			foreach (MonoBehaviour behaviour in Behaviours())
+			foreach (MonoBehaviour behaviour in SceneComponents<MonoBehaviour>())
 			{
 				if (behaviour.isActiveAndEnabled && !behaviour.destroyed)
 				{
