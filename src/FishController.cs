@@ -176,7 +176,7 @@ public class FishController : MonoBehaviour {
 				Vector2 xzVelocity = new Vector2(unitVelocity.x, rigidBody.velocity.z);
 
 				Vector3 worldForward = transform.TransformDirection(Vector3.forward);
-				Vector2 xzUnitWorldForward = new Vector2(worldForward.x, worldForward.z);
+				Vector2 xzUnitWorldForward = new Vector2(worldForward.x, worldForward.z).normalized;
 
 				Vector2 newVelocity = xzUnitWorldForward * xzVelocity.magnitude;
 				Vector3 velocity3 = new Vector3(newVelocity.x, rigidBody.velocity.y, newVelocity.y);
@@ -258,8 +258,9 @@ public class FishController : MonoBehaviour {
 			}
 			else // multitouch mode
 			{
-				// The closest touch is picked only once per capture, then tracked by finger ID.
-				if (!_isActiveTouchFingerIDassigned) // not assigned, set closest one
+				// The closest touch is picked only once per capture, then tracked by finger ID; with no
+				// touch left the tracking branch below releases the fish.
+				if (!_isActiveTouchFingerIDassigned && Input.touchCount > 0) // not assigned, set closest one
 				{
 					// load up touch list to be indexable
 					int numTouches = Input.touchCount;
@@ -277,7 +278,6 @@ public class FishController : MonoBehaviour {
 					// search for closest touch position
 					int minPosIndex = 0;
 					// Squared horizontal distance; no square root is needed for the comparison.
-					// Index 0 fails when there are no touches.
 					float minDist = (transformedTouchPositions[0].x - rigidBody.position.x)
 						* (transformedTouchPositions[0].x - rigidBody.position.x)
 							+ (transformedTouchPositions[0].z - rigidBody.position.z)

@@ -44,6 +44,14 @@ public class FishTests
 		Assert.True(fastest > 1, "FishSpeed peaked at " + fastest);
 		Assert.True(destinations.Count > 3, "destinations: " + destinations.Count);
 		Assert.InRange(Mathf.Abs(Roll(fish)), 0.01f, 12.5f);
+
+		// A pitched fish keeps its horizontal speed, turned to its heading.
+		fish.ForceChooseNewDestination();
+		Play.Run("frames 1");
+		fish.rigidBody.rotation = Quaternion.Euler(-60, 0, 0);
+		fish.rigidBody.velocity = new Vector3(0, 0, 4);
+		Play.Run("frames 1");
+		Assert.InRange(new Vector2(fish.rigidBody.velocity.x, fish.rigidBody.velocity.z).magnitude, 3, 5);
 	}
 
 	[Fact]
@@ -94,6 +102,10 @@ public class FishTests
 		Assert.False(flap.isPlaying);
 		Assert.All(fish.GetComponentsInChildren<ParticleSystem>(), splash => Assert.False(splash.isPlaying));
 		Assert.InRange(Mathf.Abs(Roll(fish)), 0, 12.5f);
+
+		// A tap that lifts before the fish's next step lets it go.
+		Play.Run("touch 4 " + Play.ScreenPointAbove(fish.transform.position), "frames 1", "untouch 4", "frames 1");
+		Assert.False(fish.Captured);
 	}
 
 	[Fact]

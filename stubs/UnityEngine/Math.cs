@@ -16,6 +16,7 @@ namespace UnityEngine
 
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public float magnitude { get { return Mathf.Sqrt(x * x + y * y); } }
+		public Vector2 normalized { get { return ((Vector3)this).normalized; } }
 
 		public static Vector2 operator *(Vector2 v, float d) { return new Vector2(v.x * d, v.y * d); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
