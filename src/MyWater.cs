@@ -74,9 +74,8 @@ public class MyWater : MonoBehaviour
 		{
 			for (int x = 0; x < TextureWidth; x++)
 			{
-				// Column-major index; it covers every cell only because width times height fills
-				// the array.
-				int index = y + TextureHeight*x;
+				// Row-major index, rows laid out one after another as SetPixels32 expects.
+				int index = x + TextureWidth*y;
 				// Centres the wave on 128; amplitude 1 spans about 0 to 256, clamped to 255.
 				int varyingChannel = byteClamp(128 + (int)(128.0f * WaveAmplitudeHorizontal * Mathf.Cos(_angFreqHorizontal*Time.time + _angWaveNumHorizontal*(float)x)));
 				int constantChannel = byteClamp(128 + (int)(128.0f * WaveAmplitudeVertical * Mathf.Cos(_angFreqVertical*Time.time + _angWaveNumVertical*(float)y)));

@@ -72,6 +72,8 @@ public class EffectsTests
 		Texture first = material.GetTexture("_BumpMap");
 		Color32[] before = Bump(surface);
 		Assert.All(before, pixel => Assert.True(pixel.r == 128 && pixel.b == 128));
+		// Rows follow one another: the horizontal wave changes along x, the vertical one along y.
+		Assert.All(Enumerable.Range(0, before.Length), i => Assert.True(before[i].a == before[i % 32].a && before[i].g == before[i - i % 32].g));
 		Play.Run("frames 1");
 		Assert.NotSame(first, material.GetTexture("_BumpMap"));
 		Assert.NotEqual(before, Bump(surface));
