@@ -45,7 +45,7 @@ public class SettingsMenu : MonoBehaviour {
 	private float	_modifiedMainVolume;
 	private float	_modifiedBubbleVolume;
 	private bool	_modifiedVibrator;
-	private int		_modifiedNumberOfFish;
+	private int		_modifiedNumberOfFish = Default_NumberOfFish;
 	private int		_modifiedQualityLevel;
 	private bool	_modifiedDisableSleep;
 	
@@ -387,42 +387,32 @@ public class SettingsMenu : MonoBehaviour {
 	//Reverts all options to the defaults defined in this class
 	public void RevertToDefaults(){
 		//Volume
-		if(_modifiedMainVolume != Default_MainVolume){
-			// Each key is written only when the current value differs from the default. The
-			// LoadDataFromPlayerPrefs call at the end then refreshes the fields and widgets from
-			// the stored values.
-			PlayerPrefs.SetFloat(PlayerPrefKeys.PlayerPrefKey_MainVolume, Default_MainVolume);
-		}//if
+		// Every key is written, since a saved value may differ from the default even where the
+		// unsaved one does not. The LoadDataFromPlayerPrefs call at the end then refreshes the
+		// fields and widgets from the stored values.
+		PlayerPrefs.SetFloat(PlayerPrefKeys.PlayerPrefKey_MainVolume, Default_MainVolume);
 
 		//Bubbles
-		if(_modifiedBubbleVolume != Default_BubblesVolume){
-			PlayerPrefs.SetFloat(PlayerPrefKeys.PlayerPrefKey_BubbleVolume, Default_BubblesVolume);
-		}//if
+		PlayerPrefs.SetFloat(PlayerPrefKeys.PlayerPrefKey_BubbleVolume, Default_BubblesVolume);
 		
 		//Vibrator
-		if(_modifiedVibrator != Default_Vibrator){
-			//Update to our ints of 0 false, 1 true.
-			PlayerPrefs.SetInt(PlayerPrefKeys.PlayerPrefKey_Vibrator, 0);
-		}//if
+		//Update to our ints of 0 false, 1 true.
+		PlayerPrefs.SetInt(PlayerPrefKeys.PlayerPrefKey_Vibrator, 0);
 		
 		//Number of Fish
+		PlayerPrefs.SetInt(PlayerPrefKeys.PlayerPrefKey_NumberOfFish, Default_NumberOfFish);
 		if(_modifiedNumberOfFish != Default_NumberOfFish){
-			PlayerPrefs.SetInt(PlayerPrefKeys.PlayerPrefKey_NumberOfFish, Default_NumberOfFish);
 			// The default fish count differs from the current count, so the scene must reload to
 			// apply it.
 			_isReloadLevelRequired = true;
 		}//if
 		
 		//Quality Settings
-		if(_modifiedQualityLevel != Default_QualityLevel){
-			PlayerPrefs.SetInt(PlayerPrefKeys.PlayerPrefKey_QualityLevel, Default_QualityLevel);
-		}//if
+		PlayerPrefs.SetInt(PlayerPrefKeys.PlayerPrefKey_QualityLevel, Default_QualityLevel);
 		
 		//Sleep Mode
-		if(_modifiedDisableSleep != Default_DisableScreenSleep){
-			//Update to our ints of 0 false, 1 true.
-			PlayerPrefs.SetInt(PlayerPrefKeys.PlayerPrefKey_DisableScreenSleep, 1);
-		}//if
+		//Update to our ints of 0 false, 1 true.
+		PlayerPrefs.SetInt(PlayerPrefKeys.PlayerPrefKey_DisableScreenSleep, 1);
 		
 		//Finally, update the variables in game
 		LoadDataFromPlayerPrefs();

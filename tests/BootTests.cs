@@ -33,6 +33,6 @@ public class BootTests
 		Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefKeys.PlayerPrefKey_NumberOfFish));
 		Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefKeys.PlayerPrefKey_QualityLevel));
 		Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefKeys.PlayerPrefKey_DisableScreenSleep));
-		Assert.False(PlayerPrefs.HasKey(PlayerPrefKeys.PlayerPrefKey_MainVolume));
+		Assert.True(PlayerPrefs.HasKey(PlayerPrefKeys.PlayerPrefKey_MainVolume));
 	}
 }

@@ -136,6 +136,11 @@ public class SettingsTests
 		Assert.Equal(SleepTimeout.SystemSetting, Screen.sleepTimeout);
 		Assert.Equal(-25f, Mixer("BubblesVolume"));
 
+		// Defaults also replace saved values whose unsaved setting is back at the default.
+		Play.Run("slider BubblesVolumeSlider -20", "slider NumFishSlider 1", "click DefaultsConfirmButton", "click DefaultsConfirmYesButton");
+		Assert.Equal(new[] { -20f, 1f }, new[] { Menu.BubblesVolumeSlider.value, Menu.NumFishSlider.value });
+		Assert.Equal(-20f, PlayerPrefs.GetFloat(PlayerPrefKeys.PlayerPrefKey_BubbleVolume));
+
 		Play.Run("slider NumFishSlider 0", "click ResumeButton", "frames 2");
 		Assert.Empty(Play.Game.fishList);
 		Assert.False(Play.Game.rawFishList[0].activeSelf);
