@@ -79,7 +79,7 @@ public class GameController : MonoBehaviour
 		}
 		if (PlayerPrefs.HasKey(PlayerPrefKeys.PlayerPrefKey_QualityLevel))
 		{
-			QualitySettings.SetQualityLevel(PlayerPrefs.GetInt(PlayerPrefKeys.PlayerPrefKey_QualityLevel));
+			MyQualityLevel = PlayerPrefs.GetInt(PlayerPrefKeys.PlayerPrefKey_QualityLevel);
 		}
 		if (PlayerPrefs.HasKey(PlayerPrefKeys.PlayerPrefKey_DisableScreenSleep))
 		{
