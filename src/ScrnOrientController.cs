@@ -67,13 +67,13 @@ public class ScrnOrientController : MonoBehaviour {
             _lastTrueScreenWidth = Screen.width;
             _lastTrueScreenHeight = Screen.height;
 
-            switch (myDeviceOrientation) {
-                    case DeviceOrientation.LandscapeRight:
-                    case DeviceOrientation.LandscapeLeft:
+            switch (myRelativeScreenOrientation) {
+                    case ScreenOrientation.LandscapeRight:
+                    case ScreenOrientation.LandscapeLeft:
                         myScreen.width = _lastTrueScreenHeight;
                         myScreen.height = _lastTrueScreenWidth;
                         break;
-                    case DeviceOrientation.Portrait:
+                    case ScreenOrientation.Portrait:
                     default:
                         myScreen.width = _lastTrueScreenWidth;
                         myScreen.height = _lastTrueScreenHeight;
