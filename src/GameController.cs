@@ -36,7 +36,7 @@ public class GameController : MonoBehaviour
 	public int numOfPlacesOfInterestDepth = 3;
 	public GameObject[][][] placesOfInterest;
 	public Boundary fishBoundary;
-	private float fishBoundaryBorder = (float)(2.0);
+	private float fishBoundaryBorder = 2.0f;
 	private GameModes _currentGameMode;
 
 	public GameObject myWater;
@@ -49,7 +49,7 @@ public class GameController : MonoBehaviour
 	private CameraController _camController;
 
 	private float _defaultFishHeightCatCapture = 45.0f;
-	private float _defaultFishDepthAcquarium = 15.0f;
+	private float _defaultFishDepthAquarium = 15.0f;
 	private float _landscapeSize = 50.0f;
 	
 	private float _currentScreenWidth;
@@ -106,7 +106,7 @@ public class GameController : MonoBehaviour
 		// rawFishList with NumberOfFish above zero throws.
 		while (fishList.Count < NumberOfFish)
 		{
-			fishList.Add((GameObject)Instantiate(fishList[0]));
+			fishList.Add(Instantiate(fishList[0]));
 		}
 		// With zero fish the first scene fish is only hidden, while fishList still holds it, so
 		// the per-fish loops still run on it.
@@ -121,7 +121,6 @@ public class GameController : MonoBehaviour
 		fishColliderArray = new Collider[fishList.Count];
         fishRigidBodyArray = new Rigidbody[fishList.Count];
 
-        fishControllerArray = new FishController[fishList.Count];
 		for (int i = 0; i < fishControllerArray.Length; i++)
 		{
 			fishControllerArray[i] = fishList[i].GetComponent<FishController>();
@@ -284,7 +283,7 @@ public class GameController : MonoBehaviour
 				Ray mouseRay = new Ray(mouseRayOrigin, targetPos - mouseRayOrigin);
 				// Only hits on place-of-interest tiles steer the fish; every fish heads for the
 				// same tapped tile.
-				if (Physics.Raycast(mouseRay, out mouseCollisionInfo) && mouseCollisionInfo.collider.name.Contains(@"PlaceOfInterest"))
+				if (Physics.Raycast(mouseRay, out mouseCollisionInfo) && mouseCollisionInfo.collider.name.Contains("PlaceOfInterest"))
 				{
 					foreach (FishController thisFish in fishControllerArray)
 					{
@@ -413,66 +412,66 @@ public class GameController : MonoBehaviour
 			// aspect ratio so the box matches the screen shape.
 			if (screenWidth >= screenHeight)
 			{
-				fishBoundary.xMin = (_landscapeSize - boundaryMaxSideLength) / (float)(2.0);
-				fishBoundary.xMax = (_landscapeSize + boundaryMaxSideLength) / (float)(2.0);
+				fishBoundary.xMin = (_landscapeSize - boundaryMaxSideLength) / 2.0f;
+				fishBoundary.xMax = (_landscapeSize + boundaryMaxSideLength) / 2.0f;
 				
-				float screenAspectRatio = (float)(1.0);
+				float screenAspectRatio = 1.0f;
 				// The ratio defaults to 1 when the width is zero, to avoid dividing by zero.
 				if (screenWidth != 0)
 				{
-					screenAspectRatio = (float)screenHeight / (float)screenWidth;
+					screenAspectRatio = (float)screenHeight / screenWidth;
 				}
-				fishBoundary.zMin = (_landscapeSize - screenAspectRatio * boundaryMaxSideLength) / (float)(2.0);
-				fishBoundary.zMax = (_landscapeSize + screenAspectRatio * boundaryMaxSideLength) / (float)(2.0);
+				fishBoundary.zMin = (_landscapeSize - screenAspectRatio * boundaryMaxSideLength) / 2.0f;
+				fishBoundary.zMax = (_landscapeSize + screenAspectRatio * boundaryMaxSideLength) / 2.0f;
 			}
 			else
 			{
-				fishBoundary.zMin = (_landscapeSize - boundaryMaxSideLength) / (float)(2.0);
-				fishBoundary.zMax = (_landscapeSize + boundaryMaxSideLength) / (float)(2.0);
+				fishBoundary.zMin = (_landscapeSize - boundaryMaxSideLength) / 2.0f;
+				fishBoundary.zMax = (_landscapeSize + boundaryMaxSideLength) / 2.0f;
 				
-				float screenAspectRatio = (float)(1.0);
+				float screenAspectRatio = 1.0f;
 				if (screenHeight != 0)
 				{
-					screenAspectRatio = (float)screenWidth / (float)screenHeight;
+					screenAspectRatio = (float)screenWidth / screenHeight;
 				}
-				fishBoundary.xMin = (_landscapeSize - screenAspectRatio * boundaryMaxSideLength) / (float)(2.0);
-				fishBoundary.xMax = (_landscapeSize + screenAspectRatio * boundaryMaxSideLength) / (float)(2.0);
+				fishBoundary.xMin = (_landscapeSize - screenAspectRatio * boundaryMaxSideLength) / 2.0f;
+				fishBoundary.xMax = (_landscapeSize + screenAspectRatio * boundaryMaxSideLength) / 2.0f;
 			}
 			break;
 		case GameModes.AQUARIUM:
-			fishBoundary.zMin = _defaultFishDepthAcquarium - numOfPlacesOfInterestDepth * fishBoundaryBorder;
-			fishBoundary.zMax = _defaultFishDepthAcquarium + numOfPlacesOfInterestDepth * fishBoundaryBorder;
+			fishBoundary.zMin = _defaultFishDepthAquarium - numOfPlacesOfInterestDepth * fishBoundaryBorder;
+			fishBoundary.zMax = _defaultFishDepthAquarium + numOfPlacesOfInterestDepth * fishBoundaryBorder;
 
 			// map the longer screen dimension to [0,landscapeSize] and leave the other one smaller and centered at the 
 			//	center of the screen
 			if (screenWidth >= screenHeight)  // wide screen, in landscape mode
 			{
 				// determine which side should be bigger
-				fishBoundary.xMin = (float)(0.0);
+				fishBoundary.xMin = 0.0f;
 				fishBoundary.xMax = _landscapeSize;
 
 				// The floor is raised to 1.6 * border, i.e. 3.2, above the bottom.
-				fishBoundary.yMin = (float)(1.6) * fishBoundaryBorder;
-				fishBoundary.yMax = (float)(1.0);
+				fishBoundary.yMin = 1.6f * fishBoundaryBorder;
+				fishBoundary.yMax = 1.0f;
 				if (screenWidth != 0)
 				{
-					// Integer product then division: 50 * 1080 / 1920 gives 28 rather than 28.125.
+					// _landscapeSize is a float, so this divides in float: 50 * 1080 / 1920 gives 28.125.
 					fishBoundary.yMax = _landscapeSize * screenHeight / screenWidth;
 				}
 			}
 			else  // narrow screen in portrait mode
 			{
-				float screenAspectRatio = (float)(1.0);
+				float screenAspectRatio = 1.0f;
 				if (screenHeight != 0)
 				{
-					screenAspectRatio = (float)screenWidth / (float)screenHeight;
+					screenAspectRatio = (float)screenWidth / screenHeight;
 				}
 				// Centres a narrower x range on the landscape; aspect 0.5 gives x from 12.5 to
 				// 37.5.
-				fishBoundary.xMin = _landscapeSize * ((float)(1.0) - screenAspectRatio) / (float)(2.0);
-				fishBoundary.xMax = _landscapeSize * (screenAspectRatio + 1.0f) / (float)(2.0);
+				fishBoundary.xMin = _landscapeSize * (1.0f - screenAspectRatio) / 2.0f;
+				fishBoundary.xMax = _landscapeSize * (screenAspectRatio + 1.0f) / 2.0f;
 
-				fishBoundary.yMin = (float)(1.6) * fishBoundaryBorder;
+				fishBoundary.yMin = 1.6f * fishBoundaryBorder;
 				fishBoundary.yMax = _landscapeSize;
 			}
             break;
@@ -514,19 +513,19 @@ public class GameController : MonoBehaviour
 			totalXSpan = fishBoundary.xMax - fishBoundary.xMin;
 			
 			// compute the size of the tiles
-			tileDepth = totalZSpan / (float)numOfPlacesOfInterestPerDimension;
-			tileWidth = totalXSpan / (float)numOfPlacesOfInterestPerDimension;
-			tileHeight = (fishBoundary.yMax - fishBoundary.yMin) / (float)numOfPlacesOfInterestDepth;
+			tileDepth = totalZSpan / numOfPlacesOfInterestPerDimension;
+			tileWidth = totalXSpan / numOfPlacesOfInterestPerDimension;
+			tileHeight = (fishBoundary.yMax - fishBoundary.yMin) / numOfPlacesOfInterestDepth;
 			for (i = 0; i < numOfPlacesOfInterestDepth; i++)
 			{
 				for (j = 0; j < numOfPlacesOfInterestPerDimension; j++)
 				{
 					for (k = 0; k < numOfPlacesOfInterestPerDimension; k++)
 					{
-						Vector3 targetPos = new Vector3(fishBoundary.xMin + tileWidth / (float)(2.0) + (float)k*tileWidth,
-														fishBoundary.yMin + tileHeight / (float)(2.0) + (float)i*tileHeight,
-														fishBoundary.zMin + tileDepth / (float)(2.0) + (float)j*tileDepth);
-						placesOfInterest[i][j][k] = (GameObject)Instantiate(PlaceOfInterestPrefab);
+						Vector3 targetPos = new Vector3(fishBoundary.xMin + tileWidth / 2.0f + k*tileWidth,
+														fishBoundary.yMin + tileHeight / 2.0f + i*tileHeight,
+														fishBoundary.zMin + tileDepth / 2.0f + j*tileDepth);
+						placesOfInterest[i][j][k] = Instantiate(PlaceOfInterestPrefab);
 						placesOfInterest[i][j][k].transform.position = targetPos;
 						placesOfInterest[i][j][k].transform.localScale = new Vector3(tileWidth, tileHeight, tileDepth);
 					}
@@ -540,19 +539,19 @@ public class GameController : MonoBehaviour
 			totalXSpan = fishBoundary.xMax - fishBoundary.xMin;
 			
 			// compute the size of the tiles
-			tileDepth = totalZSpan / (float)numOfPlacesOfInterestPerDimension;
-			tileWidth = totalXSpan / (float)numOfPlacesOfInterestPerDimension;
-			tileHeight = (fishBoundary.zMax - fishBoundary.zMin) / (float)numOfPlacesOfInterestDepth;
+			tileDepth = totalZSpan / numOfPlacesOfInterestPerDimension;
+			tileWidth = totalXSpan / numOfPlacesOfInterestPerDimension;
+			tileHeight = (fishBoundary.zMax - fishBoundary.zMin) / numOfPlacesOfInterestDepth;
 			for (i = 0; i < numOfPlacesOfInterestDepth; i++)
 			{
 				for (j = 0; j < numOfPlacesOfInterestPerDimension; j++)
 				{
 					for (k = 0; k < numOfPlacesOfInterestPerDimension; k++)
 					{
-						Vector3 targetPos = new Vector3(fishBoundary.xMin + tileWidth / (float)(2.0) + (float)k*tileWidth,
-						                                fishBoundary.yMin + tileDepth / (float)(2.0) + (float)j*tileDepth,
-												        fishBoundary.zMin + tileHeight / (float)(2.0) + (float)i*tileHeight);
-						placesOfInterest[i][j][k] = (GameObject)Instantiate(PlaceOfInterestPrefab);
+						Vector3 targetPos = new Vector3(fishBoundary.xMin + tileWidth / 2.0f + k*tileWidth,
+						                                fishBoundary.yMin + tileDepth / 2.0f + j*tileDepth,
+												        fishBoundary.zMin + tileHeight / 2.0f + i*tileHeight);
+						placesOfInterest[i][j][k] = Instantiate(PlaceOfInterestPrefab);
 						placesOfInterest[i][j][k].transform.position = targetPos;
 						placesOfInterest[i][j][k].transform.localScale = new Vector3(tileWidth, tileDepth, tileHeight);
 					}
