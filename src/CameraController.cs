@@ -80,7 +80,7 @@ public class CameraController : MonoBehaviour {
 	/// height or relative orientation changes, so calling it every frame is cheap.
 	/// </summary>
 	void setAspect() {
-		float cameraHeight;
+		float fieldOfViewRad;
 		int currWidth = scrnOrientController.myScreen.width;
 		int currHeight = scrnOrientController.myScreen.height;
 		ScreenOrientation currSO = scrnOrientController.myRelativeScreenOrientation;
@@ -121,8 +121,8 @@ public class CameraController : MonoBehaviour {
 			AquariumCamera.orthographicSize = DefaultCameraSize;
 			// Vertical field of view that spans about 2 * size at MainCameraHeight. Example: size
 			// 25, height 200 gives 2 * atan(49.75 / 400), about 14.2 degrees.
-			cameraHeight = (float) (Mathf.Atan2 ((float) (2 * DefaultCameraSize - LandscapeFudgeSize), (float) (2 * MainCameraHeight)) * 2.0);
-			MainCamera.fieldOfView = (float) (cameraHeight * 180f / 3.1415927f);
+			fieldOfViewRad = Mathf.Atan2 (2 * DefaultCameraSize - LandscapeFudgeSize, 2 * MainCameraHeight) * 2.0f;
+			MainCamera.fieldOfView = fieldOfViewRad * 180f / Mathf.PI;
 			AquariumCamera.transform.position = new Vector3 (DefaultCameraSize, DefaultCameraSize, -10);
 			if (_screenOrientation == ScreenOrientation.LandscapeRight ||
 				_screenOrientation == ScreenOrientation.LandscapeLeft) {
@@ -132,15 +132,15 @@ public class CameraController : MonoBehaviour {
 					AquariumCamera.transform.position = new Vector3 (DefaultCameraSize, xy_size, -10);
 			}
 		} else {
-			float xy_size = (float) DefaultCameraSize;
+			float xy_size = DefaultCameraSize;
 			// Guards the division; with zero width the sizes set earlier are kept.
 			if (_width != 0) {
 				xy_size = DefaultCameraSize * _height / _width;
 				MainCamera.orthographicSize = xy_size;
 				AquariumCamera.orthographicSize = xy_size;
 			}
-			cameraHeight = (float) (Mathf.Atan2 ((float) (2 * xy_size - LandscapeFudgeSize), (float) (2 * MainCameraHeight)) * 2.0);
-			MainCamera.fieldOfView = (float) (cameraHeight * 180f / 3.1415927f);
+			fieldOfViewRad = Mathf.Atan2 (2 * xy_size - LandscapeFudgeSize, 2 * MainCameraHeight) * 2.0f;
+			MainCamera.fieldOfView = fieldOfViewRad * 180f / Mathf.PI;
 			AquariumCamera.transform.position = new Vector3 (DefaultCameraSize, xy_size, -10);
 		}
 	}
