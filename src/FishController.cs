@@ -170,10 +170,9 @@ public class FishController : MonoBehaviour {
 				rigidBody.AddRelativeForce(new Vector3(0.0f, localDestUnitVec.y * forceScale_y * Time.fixedDeltaTime, 0.0f));
 
 				// Make sure velocity is in the same direction as body
-				Vector3 unitVelocity = rigidBody.velocity;
 				// The horizontal speed is kept but turned to the body's facing, so the fish cannot
 				// drift sideways; vertical velocity is left as it is.
-				Vector2 xzVelocity = new Vector2(unitVelocity.x, rigidBody.velocity.z);
+				Vector2 xzVelocity = new Vector2(rigidBody.velocity.x, rigidBody.velocity.z);
 
 				Vector3 worldForward = transform.TransformDirection(Vector3.forward);
 				Vector2 xzUnitWorldForward = new Vector2(worldForward.x, worldForward.z).normalized;

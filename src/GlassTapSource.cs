@@ -27,7 +27,7 @@ public class GlassTapSource : MonoBehaviour
 					// Random.Range with ints excludes the upper bound, so every clip index is
 					// valid; an empty list throws.
 					glassTapSource.PlayOneShot(glassTapClips[Random.Range(0,glassTapClips.Count)]);
-					_nextAvailableTapTime = Time.time + (float)(tapDurationSec);
+					_nextAvailableTapTime = Time.time + tapDurationSec;
 				}
 			}
 			else
@@ -35,7 +35,7 @@ public class GlassTapSource : MonoBehaviour
 				if (Input.touchCount > 0 && !glassTapSource.isPlaying)
 				{
 					glassTapSource.PlayOneShot(glassTapClips[Random.Range(0,glassTapClips.Count)]);
-					_nextAvailableTapTime = Time.time + (float)(tapDurationSec);
+					_nextAvailableTapTime = Time.time + tapDurationSec;
 				}
 			}
 		}
