@@ -68,7 +68,7 @@ public class MyWater : MonoBehaviour
 	void Update () 
 	{
 		// Toggles between 0 and 1.
-		_activeFrameBuffer = ++_activeFrameBuffer % 2;
+		_activeFrameBuffer = (_activeFrameBuffer + 1) % 2;
 
 		for (int y = 0; y < TextureHeight; y++)
 		{
@@ -77,18 +77,18 @@ public class MyWater : MonoBehaviour
 				// Row-major index, rows laid out one after another as SetPixels32 expects.
 				int index = x + TextureWidth*y;
 				// Centres the wave on 128; amplitude 1 spans about 0 to 256, clamped to 255.
-				int varyingChannel = byteClamp(128 + (int)(128.0f * WaveAmplitudeHorizontal * Mathf.Cos(_angFreqHorizontal*Time.time + _angWaveNumHorizontal*(float)x)));
-				int constantChannel = byteClamp(128 + (int)(128.0f * WaveAmplitudeVertical * Mathf.Cos(_angFreqVertical*Time.time + _angWaveNumVertical*(float)y)));
+				int varyingChannel = byteClamp(128 + (int)(128.0f * WaveAmplitudeHorizontal * Mathf.Cos(_angFreqHorizontal*Time.time + _angWaveNumHorizontal*x)));
+				int constantChannel = byteClamp(128 + (int)(128.0f * WaveAmplitudeVertical * Mathf.Cos(_angFreqVertical*Time.time + _angWaveNumVertical*y)));
 				Color32 pixelColor;
 				// Which channels carry the waves depends on whether the device orientation is
 				// known.
 				if (Input.deviceOrientation != DeviceOrientation.Unknown)
 				{
-					pixelColor = new Color32 ((byte)varyingChannel, (byte)constantChannel, (byte)128, (byte)128);
+					pixelColor = new Color32 ((byte)varyingChannel, (byte)constantChannel, 128, 128);
 				}
 				else
 				{
-					pixelColor = new Color32 ((byte)128, (byte)constantChannel, (byte)128, (byte)varyingChannel);
+					pixelColor = new Color32 (128, (byte)constantChannel, 128, (byte)varyingChannel);
 				}
 
 				_colorArray[index] = pixelColor;

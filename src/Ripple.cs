@@ -111,7 +111,7 @@ public class Ripple {
 				if (distSquared > squareSiz) {
 					// set point back to normal, which is when all colors have a value of 128.
 					// 128 acts as 0 for my values.
-					colorArray[i*_textureWidth + j] = new Color32((byte)128, (byte)128, (byte)128, (byte)128);
+					colorArray[i*_textureWidth + j] = new Color32(128, 128, 128, 128);
 					continue;
 				}//if
 				// check if distance squared to point is between Radius and Radius-R/4
@@ -123,7 +123,7 @@ public class Ripple {
 					// quarter length inside the edge.
 					float alpha = Mathf.SmoothStep(128, (_maxHeight - 0.5f)*(_centerInPixels.x - j)/thisSqrt + 128, 4*(sqrtSiz - thisSqrt) / _lengthInPixels);
 					float green = Mathf.SmoothStep(128, (_maxHeight - 0.5f)*(_centerInPixels.y - i)/thisSqrt + 128, 4*(sqrtSiz - thisSqrt) / _lengthInPixels);
-					colorArray[i*_textureWidth + j] = new Color32((byte)128, (byte)green, (byte)128, (byte)alpha);
+					colorArray[i*_textureWidth + j] = new Color32(128, (byte)green, 128, (byte)alpha);
 				}//else if
 				// check if distance squared to point is between Radius-R/4 and Radius-3R/4
 				else if (square14 > distSquared && distSquared >= square34) {
@@ -132,7 +132,7 @@ public class Ripple {
 					float alpha = Mathf.SmoothStep((_maxHeight - 0.5f) * (_centerInPixels.x - j) / thisSqrt + 128, (0.5f - _maxHeight) * (_centerInPixels.x - j)/thisSqrt + 128, 2 * (sqrt14 - thisSqrt)/ _lengthInPixels);
 					float green = Mathf.SmoothStep((_maxHeight - 0.5f)*(_centerInPixels.y - i)/thisSqrt + 128, (0.5f - _maxHeight)*(_centerInPixels.y - i)/thisSqrt + 128, 2*(sqrt14 - thisSqrt)/ _lengthInPixels);
 					//shade continue as start point R/4>=r value
-					colorArray[i*_textureWidth + j] = new Color32((byte)128, (byte)green, (byte)128, (byte)alpha);
+					colorArray[i*_textureWidth + j] = new Color32(128, (byte)green, 128, (byte)alpha);
 				}//else if
 				// check if distance squared to point is between Radius-3R/4 and Radius-R, that is bigger than coefficient squared/ is outside of the range for going towards _maxHeight first and -_maxHeight second
 				else if (square34 > distSquared && distSquared > squareCoeff) {
@@ -140,13 +140,13 @@ public class Ripple {
 					// blend start towards becoming 0 again; stops at -_maxHeight or _maxHeight
 					float alpha = Mathf.SmoothStep((0.5f - _maxHeight) * (_centerInPixels.x - j) / thisSqrt + 128, 128, 4 * (sqrt34 - thisSqrt) / _lengthInPixels);
 					float green = Mathf.SmoothStep((0.5f - _maxHeight)*(_centerInPixels.y - i)/thisSqrt + 128, 128, 4*(sqrt34 - thisSqrt) / _lengthInPixels);
-					colorArray[i*_textureWidth + j] = new Color32((byte)128, (byte)green, (byte)128, (byte)alpha);
+					colorArray[i*_textureWidth + j] = new Color32(128, (byte)green, 128, (byte)alpha);
 
 				}//else if
 				// reset pixel if it's inside the coefficient squared, so outside of that effects difference of -_maxHeight and _maxHeight
 				else if (squareCoeff >= distSquared) {
 					// Inside the trailing edge the surface is already flat again.
-					colorArray[i*_textureWidth + j] = new Color32((byte)128, (byte)128, (byte)128, (byte)128);
+					colorArray[i*_textureWidth + j] = new Color32(128, 128, 128, 128);
 				}//else if
 			}//for j
 		}//for i

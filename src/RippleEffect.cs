@@ -48,7 +48,7 @@ public class RippleEffect : MonoBehaviour {
         _noRippleColorArray = new Color32[numDots];
         for (int i=0; i<numDots; i++) {
             _noRippleColorArray[i] =
-                new Color32((byte)128, (byte)128, (byte)128, (byte)128);
+                new Color32(128, 128, 128, 128);
         }
 
         rippleRenderer = EffectPlane.GetComponent<Renderer>();
@@ -127,29 +127,29 @@ public class RippleEffect : MonoBehaviour {
                         case ScreenOrientation.Portrait:
                         default:
                             myColor = new Color32((byte)alphaValue, (byte)greenValue, 
-                                                  (byte)128, (byte)128);
+                                                  128, 128);
                             break;
                         case ScreenOrientation.PortraitUpsideDown:
                             myColor = new Color32((byte) (255 - alphaValue),
-                                                  (byte)(255 - greenValue), (byte)128, 
-                                                  (byte)128);
+                                                  (byte)(255 - greenValue), 128, 
+                                                  128);
                             break;
                         case ScreenOrientation.LandscapeLeft:
-                            myColor = new Color32((byte)(greenValue), 
-                                                  (byte)(255 - alphaValue), (byte)128,
-                                                  (byte)128);
+                            myColor = new Color32((byte)greenValue, 
+                                                  (byte)(255 - alphaValue), 128,
+                                                  128);
                             break;
                         case ScreenOrientation.LandscapeRight:
                             myColor = new Color32((byte)(255 - greenValue),
-                                                  (byte)alphaValue, (byte)128,
-                                                  (byte)128);
+                                                  (byte)alphaValue, 128,
+                                                  128);
                             break;
                         }// switch
                     } //if
                     else {  // There is no device orientation
                         // With no known device orientation the raw layout is kept, with green in
                         // green and alpha in alpha, as each Ripple writes them.
-                        myColor = new Color32((byte)128, (byte) greenValue, (byte) 128,
+                        myColor = new Color32(128, (byte) greenValue, 128,
                                            (byte) alphaValue);
                     }
                     colorArray[index] = myColor;
