@@ -51,7 +51,7 @@ public class SettingsMenu : MonoBehaviour {
 	
 	private GameObject[]	_UIRotatableObjects;
 	private RectTransform[]	_UIRotatableRectTransforms;
-	private UIRotabableInfo[] _portraitReferenceRotInfo;
+	private UIRotatableInfo[] _portraitReferenceRotInfo;
 	
 	
 	/// <summary>
@@ -65,17 +65,15 @@ public class SettingsMenu : MonoBehaviour {
 		
 		//Set aside array slots for UI information
 		_UIRotatableRectTransforms = new RectTransform[_UIRotatableObjects.Length];
-		_portraitReferenceRotInfo = new UIRotabableInfo[_UIRotatableObjects.Length];
+		_portraitReferenceRotInfo = new UIRotatableInfo[_UIRotatableObjects.Length];
 		
 		//Pull out information for UI to use on rotations
 		for(int i=0; i < _UIRotatableObjects.Length; i++){
 			_UIRotatableRectTransforms[i] = _UIRotatableObjects[i].GetComponent<RectTransform>();
 			
-			_portraitReferenceRotInfo[i] = new UIRotabableInfo();
+			_portraitReferenceRotInfo[i] = new UIRotatableInfo();
 			
-			_portraitReferenceRotInfo[i].position = new Vector3(_UIRotatableRectTransforms[i].anchoredPosition3D.x,
-			                                                    _UIRotatableRectTransforms[i].anchoredPosition3D.y,
-			                                                    _UIRotatableRectTransforms[i].anchoredPosition3D.z);
+			_portraitReferenceRotInfo[i].position = _UIRotatableRectTransforms[i].anchoredPosition3D;
 		}//for
 	}
 	
@@ -397,7 +395,7 @@ public class SettingsMenu : MonoBehaviour {
 		
 		//Vibrator
 		//Update to our ints of 0 false, 1 true.
-		PlayerPrefs.SetInt(PlayerPrefKeys.PlayerPrefKey_Vibrator, 0);
+		PlayerPrefs.SetInt(PlayerPrefKeys.PlayerPrefKey_Vibrator, Default_Vibrator ? 1 : 0);
 		
 		//Number of Fish
 		PlayerPrefs.SetInt(PlayerPrefKeys.PlayerPrefKey_NumberOfFish, Default_NumberOfFish);
@@ -412,7 +410,7 @@ public class SettingsMenu : MonoBehaviour {
 		
 		//Sleep Mode
 		//Update to our ints of 0 false, 1 true.
-		PlayerPrefs.SetInt(PlayerPrefKeys.PlayerPrefKey_DisableScreenSleep, 1);
+		PlayerPrefs.SetInt(PlayerPrefKeys.PlayerPrefKey_DisableScreenSleep, Default_DisableScreenSleep ? 1 : 0);
 		
 		//Finally, update the variables in game
 		LoadDataFromPlayerPrefs();
@@ -450,42 +448,42 @@ public class SettingsMenu : MonoBehaviour {
 		if(PlayerPrefs.HasKey(PlayerPrefKeys.PlayerPrefKey_MainVolume)){
 			_modifiedMainVolume = PlayerPrefs.GetFloat(PlayerPrefKeys.PlayerPrefKey_MainVolume);
 		}else{
-			_modifiedMainVolume = 0f;
+			_modifiedMainVolume = Default_MainVolume;
 		}//if
 		
 		//Load bubbles volume from PlayerPrefs. Set to -20dB (default) if not exist.
 		if(PlayerPrefs.HasKey(PlayerPrefKeys.PlayerPrefKey_BubbleVolume)){
 			_modifiedBubbleVolume = PlayerPrefs.GetFloat(PlayerPrefKeys.PlayerPrefKey_BubbleVolume);
 		}else{
-			_modifiedBubbleVolume = -20f;
+			_modifiedBubbleVolume = Default_BubblesVolume;
 		}//if
 		
 		//Load vibrator setting from PlayerPrefs. Set to false (default) if not exist.
 		if(PlayerPrefs.HasKey(PlayerPrefKeys.PlayerPrefKey_Vibrator)){
 			_modifiedVibrator = PlayerPrefs.GetInt(PlayerPrefKeys.PlayerPrefKey_Vibrator) > 0;
 		}else{
-			_modifiedVibrator = false;
+			_modifiedVibrator = Default_Vibrator;
 		}//if
 		
 		//Load number of fish setting from PlayerPrefs. Set to 1 (default) if not exist.
 		if(PlayerPrefs.HasKey(PlayerPrefKeys.PlayerPrefKey_NumberOfFish)){
 			_modifiedNumberOfFish = PlayerPrefs.GetInt(PlayerPrefKeys.PlayerPrefKey_NumberOfFish);
 		}else{
-			_modifiedNumberOfFish = 1;
+			_modifiedNumberOfFish = Default_NumberOfFish;
 		}//if
 		
 		//Load Quality Level setting from PlayerPrefs. Set to 1 (default) if not exist.
 		if(PlayerPrefs.HasKey(PlayerPrefKeys.PlayerPrefKey_QualityLevel)){
 			_modifiedQualityLevel = PlayerPrefs.GetInt(PlayerPrefKeys.PlayerPrefKey_QualityLevel);
 		}else{
-			_modifiedQualityLevel = 1;
+			_modifiedQualityLevel = Default_QualityLevel;
 		}//if
 		
 		//Load Dispable Screen Sleep  setting from PlayerPrefs. Set to true (default) if not exist.
 		if(PlayerPrefs.HasKey(PlayerPrefKeys.PlayerPrefKey_DisableScreenSleep)){
 			_modifiedDisableSleep = PlayerPrefs.GetInt(PlayerPrefKeys.PlayerPrefKey_DisableScreenSleep) > 0;
 		}else{
-			_modifiedDisableSleep = true;
+			_modifiedDisableSleep = Default_DisableScreenSleep;
 		}//if
 		
 		//Finally, update settings menu UI to display changed values.
@@ -616,14 +614,14 @@ public class SettingsMenu : MonoBehaviour {
 }//Class SettingsMenu
 
 //Used to store information for starting position of UI
-class UIRotabableInfo{
+class UIRotatableInfo{
 	/// <summary>
 	/// Anchored position in portrait layout, copied from the element in Awake.
 	/// </summary>
 	public Vector3 position;
 	
-	public UIRotabableInfo(){
+	public UIRotatableInfo(){
 		//Initialize arrays with default values
 		position = Vector3.zero;
 	}//Constructor
-}//ClassUIRotabableInfo
+}//ClassUIRotatableInfo

@@ -40,7 +40,7 @@ public class SettingsTrigger : MonoBehaviour {
 	
 	private RectTransform	_settingsTimerTextRectTransform;
 	private RectTransform	_settingsTimerImageRectTransform;
-	private RectTransform	_triggerButtonRectTranssform;
+	private RectTransform	_triggerButtonRectTransform;
 	
 	//Rotation Quaternions
 	private Quaternion _rotationPortrait;
@@ -70,7 +70,7 @@ public class SettingsTrigger : MonoBehaviour {
 		//Acquire rect transforms for orientation updates
 		_settingsTimerTextRectTransform = SettingsTimerText.GetComponent<RectTransform>();
 		_settingsTimerImageRectTransform = SettingsTimerImage.GetComponent<RectTransform>();
-		_triggerButtonRectTranssform = TriggerButtonCanvas.GetComponentInChildren<Button>().GetComponent<RectTransform>();
+		_triggerButtonRectTransform = TriggerButtonCanvas.GetComponentInChildren<Button>().GetComponent<RectTransform>();
 		
 		//Create our rotation Quaternions
 		_rotationPortrait 			= Quaternion.Euler(Vector3.zero);
@@ -156,19 +156,19 @@ public class SettingsTrigger : MonoBehaviour {
 			switch(_currentTriggerButtonOrientation){
 			case ScreenOrientation.Portrait:
 			default:
-				_triggerButtonRectTranssform.transform.rotation = _rotationPortrait;
+				_triggerButtonRectTransform.transform.rotation = _rotationPortrait;
 			break;
 				
 			case ScreenOrientation.LandscapeLeft:
-				_triggerButtonRectTranssform.transform.rotation = _rotationLandLeft;
+				_triggerButtonRectTransform.transform.rotation = _rotationLandLeft;
 			break;
 				
 			case ScreenOrientation.LandscapeRight:
-				_triggerButtonRectTranssform.transform.rotation = _rotationLandRight;
+				_triggerButtonRectTransform.transform.rotation = _rotationLandRight;
 			break;
 				
 			case ScreenOrientation.PortraitUpsideDown:
-				_triggerButtonRectTranssform.transform.rotation = _rotationPortraitUpsideDown;
+				_triggerButtonRectTransform.transform.rotation = _rotationPortraitUpsideDown;
 			break;
 			}//switch
 		}//if(_currentTriggerButtonOrientation != ScrnOrientController.Instance.myRelativeScreenOrientation)
