@@ -394,7 +394,7 @@ public class FishController : MonoBehaviour {
 		int numPOIsfound = 0;
 		for (int i = 0; i < cols.Length; i++)
 		{
-			if ((cols[i].name).Contains("PlaceOfInterest"))
+			if (cols[i].name.Contains("PlaceOfInterest"))
 				numPOIsfound ++;
 		}
 
@@ -402,7 +402,7 @@ public class FishController : MonoBehaviour {
 		int indexPOI = 0;
 		for (int i = 0; i < cols.Length; i++)
 		{
-			if ((cols[i].name).Contains("PlaceOfInterest"))
+			if (cols[i].name.Contains("PlaceOfInterest"))
 			{
 				POIcols[indexPOI] = cols[i];
 				indexPOI ++;
